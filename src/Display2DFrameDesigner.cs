@@ -52,7 +52,7 @@ namespace Display2D
 			gcdvCurve3.Title = "Third curve";
 			m_Display2DFrame.AddDataVector(gcdvCurve3);
 
-			m_Display2DFrame.SetLimits(0, 3.5, -1, 1);
+			m_Display2DFrame.SetLimits(0, 3.5, 1, -1);
 
 			m_Display2DFrame.FullDisplayCurves();
 			m_Display2DFrame.FullScaleCurves();

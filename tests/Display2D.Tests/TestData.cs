@@ -57,7 +57,10 @@ namespace Display2D.Tests
         /// </summary>
         public static object Field(object Owner, string Name)
         {
-            return Owner.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Owner);
+            System.Type type = Owner.GetType();
+            while (type.GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null)
+                type = type.BaseType;
+            return type.GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Owner);
         }
 
         /// <summary>
