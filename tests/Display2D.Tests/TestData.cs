@@ -5,6 +5,9 @@ using NorleriaDefines;
 using DataVectorBaseItems;
 using DisplayInterfaces;
 
+// Windows Forms and libgdiplus under Mono are not safe to use from several threads at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Display2D.Tests
 {
     /// <summary>
