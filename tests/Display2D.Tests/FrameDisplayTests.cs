@@ -163,6 +163,45 @@ namespace Display2D.Tests
         }
 
         [Fact]
+        public void Draw_MapsByDirection()
+        {
+            Display2DFrame frame = TestData.NewFrame();
+            frame.AddDataVector(TestData.Line(new double[] { 0, 0.9 }, new double[] { 0, 0.9 }));
+            frame.SetLimits(0, 2, 2, 0);
+            frame.SetCurveColor(frame.AllDataVectors[0], Color.Lime);
+            Display2DControls.CurveControl plot = (Display2DControls.CurveControl)TestData.Field(frame, "curveControl");
+            Display2DControls.AxisControl xAxis = (Display2DControls.AxisControl)TestData.Field(frame, "axisControlX");
+            Display2DControls.AxisControl yAxis = (Display2DControls.AxisControl)TestData.Field(frame, "axisControlY");
+
+            // The line fills the lower left quarter, or the quarter the directions turn it to.
+            Assert.Equal(new int[] { 1, 0, 0, 0 }, Quarters(frame, plot));
+            plot.DrawLeftToRight = false;
+            Assert.Equal(new int[] { 0, 1, 0, 0 }, Quarters(frame, plot));
+            plot.PeaksUp = false;
+            Assert.Equal(new int[] { 0, 0, 0, 1 }, Quarters(frame, plot));
+            Assert.Equal(new double[] { 2, 0, 2, 0 }, new double[] { xAxis.First, xAxis.Last, yAxis.First, yAxis.Last });
+        }
+
+        /// <summary>
+        /// Which quarters of the plot hold curve pixels: lower left, lower right, upper left, upper right.
+        /// </summary>
+        private static int[] Quarters(Display2DFrame Frame, Control Plot)
+        {
+            int[] quarters = new int[4];
+            using (Bitmap bitmap = new Bitmap(400, 300))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    Frame.Draw(g, 400, 300);
+
+                for (int x = 0; x < Plot.Width; x++)
+                    for (int y = 0; y < Plot.Height; y++)
+                        if (bitmap.GetPixel(Plot.Left + 1 + x, Plot.Top + y).ToArgb() == Color.Lime.ToArgb())
+                            quarters[(x < Plot.Width / 2 ? 0 : 1) + (y < Plot.Height / 2 ? 2 : 0)] = 1;
+            }
+            return quarters;
+        }
+
+        [Fact]
         public void DragDrop_ReadsTheDelivery()
         {
             DropFrame frame = new DropFrame();

@@ -38,6 +38,9 @@ namespace Display2D.Tests
             Assert.Equal(new double[] { 1, 3, 2, -2 }, new double[] { left, right, top, bottom });
             Assert.Equal(new double[] { 1, 3, 2, -2 }, TestData.StripWindow(frame));
             Assert.Equal(DisplayScaleModes.Manual, frame.DisplayScaleMode);
+            Display2DControls.AxisControl xAxis = (Display2DControls.AxisControl)TestData.Field(frame, "axisControlX");
+            Display2DControls.AxisControl yAxis = (Display2DControls.AxisControl)TestData.Field(frame, "axisControlY");
+            Assert.Equal(new double[] { 1, 3, -2, 2 }, new double[] { xAxis.First, xAxis.Last, yAxis.First, yAxis.Last });
 
             frame.SetXLimits(2, 4);
             Assert.Equal(new double[] { 2, 4, 2, -2 }, TestData.StripWindow(frame));
@@ -63,6 +66,7 @@ namespace Display2D.Tests
 
             frame.SetYLimits(10, -10);
             Assert.Equal(new double[] { 3, -3 }, new double[] { TestData.StripWindow(frame)[2], TestData.StripWindow(frame)[3] });
+            Assert.Equal(new double[] { 0, 4, 3, -3 }, TestData.CurveLimits(frame, 1));
 
             frame.FullScaleCurves();
             Assert.Equal(new double[] { 0, 4, 3, 0 }, TestData.CurveLimits(frame, 0));
