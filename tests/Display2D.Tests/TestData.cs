@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Reflection;
+using System.Windows.Forms;
 
 using NorleriaDefines;
 using DataVectorBaseItems;
@@ -64,6 +65,15 @@ namespace Display2D.Tests
             while (type.GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null)
                 type = type.BaseType;
             return type.GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Owner);
+        }
+
+        /// <summary>
+        /// Raises a control's OnMouseDown, OnMouseMove or OnMouseUp, as Windows Forms does.
+        /// </summary>
+        public static void Mouse(Control Target, string Method, float X, float Y)
+        {
+            MouseButtons button = Method == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left;
+            typeof(Control).GetMethod(Method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Target, new object[] { new MouseEventArgs(button, 1, (int)X, (int)Y, 0) });
         }
 
         /// <summary>
