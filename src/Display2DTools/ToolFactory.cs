@@ -17,8 +17,18 @@ namespace Display2DTools
             container.Add(this);
         }
 
+        /// <summary>
+        /// The pointer for ShowTools, the crosshair cursor for Cursor; null for other types.
+        /// </summary>
         public IDrawingToolInterface GetToolObject(DisplayToolTypes ToolType)
         {
+            switch (ToolType)
+            {
+                case DisplayToolTypes.ShowTools:
+                    return new PointerTool();
+                case DisplayToolTypes.Cursor:
+                    return new CursorTool();
+            }
             return null;
         }
     }
