@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using DataVectorBaseItems;
+using DataVectorInterfaces;
 using DisplayInterfaces;
 
 namespace Display2DExample
@@ -42,6 +43,17 @@ namespace Display2DExample
             AddCurve("First curve", 200, 1.0);
             AddCurve("Second curve", 140, 0.6);
             AddCurve("Third curve", 80, 0.3);
+
+            // A rectangle annotation on the first curve's first peak; the pointer drags it.
+            AnnotationAttribute annotation = new AnnotationAttribute();
+            annotation.AnnotationType = (int)AnnotationTypes.Rectangle;
+            annotation.UpperLeftX = 1.0;
+            annotation.UpperLeftY = 0.9;
+            annotation.Width = 1.2;
+            annotation.Height = 0.4;
+            annotation.LineColor = System.Drawing.Color.DarkRed;
+            annotation.LineThickness = 2;
+            m_Frame.AllDataVectors[0].Annotations.Add(annotation);
 
             m_Frame.AddToolBarItem(DisplayToolTypes.ShowTools, 0, "Pointer");
             m_Frame.AddToolBarItem(DisplayToolTypes.Cursor, 1, "Cursor");
