@@ -14,11 +14,12 @@ namespace Display2DControls
     public class AnnotationDrawObjects : IMetaDataControl
     {
         /// <summary>
-        /// One drawn annotation: its curve and where it stands in pixels.
+        /// One drawn annotation: its curve, the curve's area and where it stands in pixels.
         /// </summary>
         private class ShownAnnotation
         {
             public ICurveDisplayInterface Curve;
+            public Rectangle Area;
             public IAnnotationAttribute Annotation;
             public RectangleF Bounds;
         }
@@ -80,6 +81,7 @@ namespace Display2DControls
 
                     ShownAnnotation item = new ShownAnnotation();
                     item.Curve = curve;
+                    item.Area = area;
                     item.Annotation = annotation;
                     item.Bounds = host.ValuesToRectangle(curve, annotation.UpperLeftX, annotation.UpperLeftY, annotation.UpperLeftX + annotation.Width, annotation.UpperLeftY - annotation.Height);
                     if ((AnnotationTypes)annotation.AnnotationType == AnnotationTypes.Segments)
@@ -92,15 +94,13 @@ namespace Display2DControls
 
         public void Draw(Graphics g)
         {
-            CurveControl host = m_HostControl as CurveControl;
-
             foreach (ShownAnnotation item in ShownAnnotations())
             {
                 IAnnotationAttribute annotation = item.Annotation;
                 RectangleF bounds = item.Bounds;
                 GraphicsState state = g.Save();
 
-                g.SetClip(host.CurveArea(item.Curve), CombineMode.Intersect);
+                g.SetClip(item.Area, CombineMode.Intersect);
                 if ((AnnotationTypes)annotation.AnnotationType == AnnotationTypes.Segments)
                 {
                     using (Brush brush = new SolidBrush(Color.FromArgb(48, annotation.LineColor)))
