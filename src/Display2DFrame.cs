@@ -501,9 +501,13 @@ namespace Display2D
 
         protected override void OnMouseWheel(MouseEventArgs e)
         {
+            double left = 0, right = 0, top = 0, bottom = 0;
+
             base.OnMouseWheel(e);
 
             curveControl.ChangeMouseWheel(e);
+            curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
+            xViewControl.SetDisplayLimits(left, right, bottom, top);
         }
 
         /// <summary>

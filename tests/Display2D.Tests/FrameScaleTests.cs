@@ -191,9 +191,11 @@ namespace Display2D.Tests
             frame.SetLimits(0, 10, 1, 0);
             Control plot = (Control)TestData.Field(frame, "curveControl");
 
-            // The pointer at the plot's left edge stays on 0; one notch forward zooms in to 0.8.
+            // The pointer at the plot's left edge stays on 0; one notch forward zooms in to 0.8, and
+            // the strip's window follows.
             frame.Wheel(new MouseEventArgs(MouseButtons.None, 0, plot.Left, 10, 120));
             Assert.Equal(new double[] { 0, 8 }, new double[] { TestData.CurveLimits(frame, 0)[0], TestData.CurveLimits(frame, 0)[1] }, new ToleranceComparer(1e-9));
+            Assert.Equal(new double[] { 0, 8, 1, 0 }, TestData.StripWindow(frame), new ToleranceComparer(1e-9));
 
             frame.SetRegion(0, (plot.Width - 1) / 2, 0, plot.Height - 1);
             double[] limits = TestData.CurveLimits(frame, 0);

@@ -65,25 +65,56 @@ namespace Display2D.Tests
             Assert.False(frame.AddToolBarItem(DisplayToolTypes.Cursor, 1));
         }
 
+        /// <summary>
+        /// A message to Target, as a shown form's message loop gives it: a key press at 0x100, a
+        /// left button's press and release at 0x201 and 0x202 with the pixel in LParam.
+        /// </summary>
+        private static void Send(Control Target, int Msg, int WParam, int LParam)
+        {
+            Message message = Message.Create(Target.Handle, Msg, (System.IntPtr)WParam, (System.IntPtr)LParam);
+            if (Target.PreProcessControlMessage(ref message) != PreProcessControlState.MessageProcessed)
+                typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Target, new object[] { message });
+        }
+
+        private static void Click(Control Target, int X, int Y)
+        {
+            Send(Target, 0x201, 1, Y << 16 | X);
+            Send(Target, 0x202, 0, Y << 16 | X);
+        }
+
+        /// <summary>
+        /// A key press, sent where Windows Forms under Mono sends it: to the control whose window
+        /// has its keyboard focus (XplatUI.GetFocus).
+        /// </summary>
+        private static void PressKey(Keys Key)
+        {
+            MethodInfo getFocus = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("GetFocus", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            Send(Control.FromHandle((System.IntPtr)getFocus.Invoke(null, null)), 0x100, (int)Key, 0);
+        }
+
         [Fact]
         public void Cursor_PlacedMovedAndKeptInScale()
         {
             CurveControl plot;
             Display2DFrame frame = ToolFrame(out plot);
-            frame.ActiveToolType = DisplayToolTypes.Cursor;
-            CursorTool cursor = (CursorTool)frame.ActiveToolObject;
+            Form form = new Form();
+            form.Controls.Add(frame);
+            form.Show();
             double xPerPixel = 10.0 / (plot.Width - 1);
             double yPerPixel = 40.0 / (plot.Height - 1);
 
-            TestData.Mouse(plot, "OnMouseDown", 20, 10);
-            TestData.Mouse(plot, "OnMouseUp", 20, 10);
+            // The cursor's button, the title's button (it opens the list), then the plot.
+            Click(((Control)TestData.Field(frame, "toolBarControl")).Controls[1], 5, 5);
+            Click((Control)TestData.Field(plot, "m_TitleButton"), 5, 5);
+            Assert.True(((Control)TestData.Field(plot, "m_CurveSelect")).Visible);
+            Click(plot, 20, 10);
+            CursorTool cursor = (CursorTool)frame.ActiveToolObject;
             Assert.Equal(20 * xPerPixel, cursor.XValue, 6);
             Assert.Equal(20 - 10 * yPerPixel, cursor.YValue, 6);
 
             // A key moves it one pixel; the frame repaints.
-            MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
-            keyDown.Invoke(plot, new object[] { new KeyEventArgs(Keys.Right) });
-            keyDown.Invoke(plot, new object[] { new KeyEventArgs(Keys.Down) });
+            PressKey(Keys.Right);
+            PressKey(Keys.Down);
             Assert.Equal(21 * xPerPixel, cursor.XValue, 6);
             Assert.Equal(20 - 11 * yPerPixel, cursor.YValue, 6);
 
@@ -97,6 +128,7 @@ namespace Display2D.Tests
             Assert.False(cursor.Placed);
             frame.FullScaleCurves();
             Assert.Equal(10, TestData.CurveLimits(frame, 0)[2]);
+            form.Dispose();
         }
 
         [Fact]
