@@ -181,6 +181,11 @@ namespace Display2D
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                m_BkgBrush.Dispose();
+                m_DrawPen.Dispose();
+            }
         }
 
         #region Component Designer generated code
@@ -430,6 +435,8 @@ namespace Display2D
         {
             // The brush is recreated so OnPaint and Draw fill with the new colour. The curve area
             // follows the frame's colour.
+            if (m_BkgBrush != null)
+                m_BkgBrush.Dispose();
             m_BkgBrush = new SolidBrush(this.BackColor);
 
             base.OnBackColorChanged(e);
@@ -1301,7 +1308,7 @@ namespace Display2D
                 // The frame pen is recreated because the pen width is fixed when it is created.
                 // The width is FrameThickness times m_Factor.
                 m_FrameThickness = value;
-                m_DrawPen = null;
+                m_DrawPen.Dispose();
                 m_DrawPen = new Pen(Color.Black, m_FrameThickness * m_Factor);
                 UpdateToolSizes();
             }
@@ -2652,9 +2659,8 @@ namespace Display2D
 
             DisplayInterfaces.ICurveDisplayInterface curveInterface = null;
 
-            // NewIndex must be below the curve count. A negative index is not rejected here and
-            // goes straight to Insert.
-            if (NewIndex < curveControl.AllCurves.Count)
+            // NewIndex must lie within the curves there are, so that Insert can take it back.
+            if (NewIndex >= 0 && NewIndex < curveControl.AllCurves.Count)
             {
                 foreach (DisplayInterfaces.ICurveDisplayInterface CurveDisplayInterface in this.curveControl.AllCurves)
                 {

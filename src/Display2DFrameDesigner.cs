@@ -59,6 +59,19 @@ namespace Display2D
 
 			// The sample curves and limits are set up before the base designer runs.
 			base.Initialize(component);
+
+			// The frame hears when a component leaves the form, to let go of its image list.
+			IComponentChangeService changeService = (IComponentChangeService)GetService(typeof(IComponentChangeService));
+			if (changeService != null)
+				changeService.ComponentRemoved += new ComponentEventHandler(ComponentRemoved);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			IComponentChangeService changeService = (IComponentChangeService)GetService(typeof(IComponentChangeService));
+			if (disposing && changeService != null)
+				changeService.ComponentRemoved -= new ComponentEventHandler(ComponentRemoved);
+			base.Dispose(disposing);
 		}
 
 		public override DesignerVerbCollection Verbs
@@ -81,11 +94,10 @@ namespace Display2D
 			// frame untouched.
 			if (cea.Component==m_Display2DFrame.ToolBarImageList)
 			{	// yep it was, update the designer
-				m_Display2DFrame.ToolBarImageList = null;
-				// The property is cleared before the change events are raised, so the designer
-				// records null as the new value and does not serialize a reference to the removed
-				// component.
+				// The property is cleared between the change events, so the designer records the
+				// removed component as the old value and null as the new one.
 				RaiseComponentChanging(TypeDescriptor.GetProperties(Control)["ToolBarImageList"]);
+				m_Display2DFrame.ToolBarImageList = null;
 				RaiseComponentChanged(TypeDescriptor.GetProperties(Control)["ToolBarImageList"], cea.Component, null);
 			}
 		}

@@ -152,14 +152,6 @@ namespace Display2D
                 }
             }
 
-            // The tools receive Top and Bottom before those values are recomputed from the curve
-            // data below. Their changes are overwritten whenever any curve reports a range.
-            foreach (IDrawingToolInterface tool in curveControl.DisplayTools)
-            {
-                if (tool.ControlActive)
-                    tool.GetToolRangeForScale(Left, Right, ref Top, ref Bottom);
-            }
-
             if (found)
             {
                 foreach (ICurveDisplayInterface curve in curveControl.AllCurves)
@@ -198,6 +190,14 @@ namespace Display2D
                         Bottom = Math.Min(Bottom, yMax);
                     }
                 }
+            }
+
+            // The tools receive the shared vertical range after it is taken from the curve data,
+            // so that an active tool may widen it to stay in view.
+            foreach (IDrawingToolInterface tool in curveControl.DisplayTools)
+            {
+                if (tool.ControlActive)
+                    tool.GetToolRangeForScale(Left, Right, ref Top, ref Bottom);
             }
 
             // The shared vertical range is applied only if at least one curve reported data. When

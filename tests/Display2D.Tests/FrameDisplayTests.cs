@@ -241,6 +241,12 @@ namespace Display2D.Tests
 
                 Assert.Equal(new string[] { "", "Second curve", "Third curve" }, frame.AllDataVectors.ConvertAll(vector => vector.Title));
                 Assert.Equal(new double[] { 0, 4.75, 0.8 * System.Math.Sin(1.5), 0.8 * System.Math.Sin(4.75) }, TestData.CurveLimits(frame, 2));
+
+                // Its toolbar's image list, removed from the form, is let go.
+                ImageList images = (ImageList)host.CreateComponent(typeof(ImageList));
+                frame.ToolBarImageList = images;
+                host.DestroyComponent(images);
+                Assert.Null(frame.ToolBarImageList);
             }
         }
     }

@@ -122,6 +122,8 @@ namespace Display2D.Tests
             frame.FullScaleCurves();
             Assert.Equal(20 - 11 * yPerPixel, TestData.CurveLimits(frame, 0)[2], 6);
             Assert.Equal(0, TestData.CurveLimits(frame, 0)[3]);
+            frame.CommonDisplayCurves();
+            Assert.Equal(20 - 11 * yPerPixel, TestData.CurveLimits(frame, 0)[2], 6);
 
             // Its menu takes it away, and the scale forgets it.
             cursor.ContextMenuStrip.Items[0].PerformClick();
