@@ -1625,7 +1625,7 @@ namespace Display2D
         }
 
         /// <summary>
-        /// This always returns false, even when a tool was removed.
+        /// Returns true when a tool of this type was removed from the curve control.
         /// </summary>
         public bool RemoveToolControl(DisplayToolTypes ToolType)
         {
@@ -1643,7 +1643,7 @@ namespace Display2D
             }
 
             if (drawingTool != null)
-                this.curveControl.DisplayTools.Remove(drawingTool);
+                retValue = this.curveControl.DisplayTools.Remove(drawingTool);
             
             this.toolBarControl.RemoveToolFromToolbar(ToolType);
 

@@ -157,7 +157,7 @@ namespace Display2D.Tests
             Display2DFrame frame = ToolFrame(out plot);
             Control bar = (Control)TestData.Field(frame, "toolBarControl");
 
-            frame.RemoveToolControl(DisplayToolTypes.Cursor);
+            Assert.True(frame.RemoveToolControl(DisplayToolTypes.Cursor));
             Assert.Equal(new List<DisplayToolTypes> { DisplayToolTypes.ShowTools }, BarTypes(frame));
             Assert.Single(plot.DisplayTools);
             Assert.Single(bar.Controls);
