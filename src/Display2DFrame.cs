@@ -513,8 +513,8 @@ namespace Display2D
             base.OnMouseWheel(e);
 
             curveControl.ChangeMouseWheel(e);
-            curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
-            xViewControl.SetDisplayLimits(left, right, bottom, top);
+            curveControl.GetLimits(ref left, ref right, ref top, ref bottom);
+            xViewControl.SetDisplayLimits(left, right, top, bottom);
         }
 
         /// <summary>
@@ -1891,10 +1891,10 @@ namespace Display2D
             double top = 0;
             double bottom = 0;
 
-            retValue = this.curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
+            retValue = this.curveControl.GetLimits(ref left, ref right, ref top, ref bottom);
             // The strip gets the requested X range and the Y range that the curve control actually
             // applied.
-            this.xViewControl.SetDisplayLimits(LeftValue, RightValue, bottom, top);
+            this.xViewControl.SetDisplayLimits(LeftValue, RightValue, top, bottom);
 
             if (OnAddDataVectorHandler != null)
                 OnAddDataVectorHandler(DataVector);
@@ -1984,8 +1984,8 @@ namespace Display2D
                 double top = 0;
                 double bottom = 0;
 
-                retValue = this.curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
-                this.xViewControl.SetDisplayLimits(LeftValue, RightValue, bottom, top);
+                retValue = this.curveControl.GetLimits(ref left, ref right, ref top, ref bottom);
+                this.xViewControl.SetDisplayLimits(LeftValue, RightValue, top, bottom);
 
                 if (OnAddDataVectorHandler != null)
                     OnAddDataVectorHandler(insertVector);
@@ -2087,8 +2087,8 @@ namespace Display2D
                 double top = 0;
                 double bottom = 0;
 
-                retValue = this.curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
-                this.xViewControl.SetDisplayLimits(LeftValue, RightValue, bottom, top);
+                retValue = this.curveControl.GetLimits(ref left, ref right, ref top, ref bottom);
+                this.xViewControl.SetDisplayLimits(LeftValue, RightValue, top, bottom);
 
                 if (OnAddDataHolderHandler != null)
                     OnAddDataHolderHandler(NewHolder);
@@ -2232,8 +2232,8 @@ namespace Display2D
                  double top = 0;
                  double bottom = 0;
 
-                 retValue = this.curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
-                 this.xViewControl.SetDisplayLimits(LeftValue, RightValue, bottom, top);
+                 retValue = this.curveControl.GetLimits(ref left, ref right, ref top, ref bottom);
+                 this.xViewControl.SetDisplayLimits(LeftValue, RightValue, top, bottom);
              }
 
             m_DisplayScaleMode = NorleriaDefines.DisplayScaleModes.Manual;
@@ -2314,9 +2314,9 @@ namespace Display2D
 
             m_DisplayScaleMode = NorleriaDefines.DisplayScaleModes.FitDisplay;
 
-            ScaleMethods.FullDisplay(curveControl, out left, out right, out bottom, out top);
+            ScaleMethods.FullDisplay(curveControl, out left, out right, out top, out bottom);
             this.xViewControl.SetCurveLimits(left, right);
-            this.xViewControl.SetDisplayLimits(left, right, bottom, top);
+            this.xViewControl.SetDisplayLimits(left, right, top, bottom);
             this.Refresh();
         }
 
@@ -2329,9 +2329,9 @@ namespace Display2D
 
             m_DisplayScaleMode = NorleriaDefines.DisplayScaleModes.CommonDisplay;
 
-            ScaleMethods.CommonDisplay(curveControl, out left, out right, out bottom, out top);
+            ScaleMethods.CommonDisplay(curveControl, out left, out right, out top, out bottom);
             this.xViewControl.SetCurveLimits(left, right);
-            this.xViewControl.SetDisplayLimits(left, right, bottom, top);
+            this.xViewControl.SetDisplayLimits(left, right, top, bottom);
             this.Refresh();
         }
 
@@ -2346,8 +2346,8 @@ namespace Display2D
             double bottom = 0;
 
             ScaleMethods.FullScale(curveControl);
-            this.curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
-            this.xViewControl.SetDisplayLimits(left, right, bottom, top);
+            this.curveControl.GetLimits(ref left, ref right, ref top, ref bottom);
+            this.xViewControl.SetDisplayLimits(left, right, top, bottom);
             this.Refresh();
         }
 
@@ -2360,8 +2360,8 @@ namespace Display2D
             double bottom = 0;
 
             ScaleMethods.OffsetScale(curveControl);
-            this.curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
-            this.xViewControl.SetDisplayLimits(left, right, bottom, top);
+            this.curveControl.GetLimits(ref left, ref right, ref top, ref bottom);
+            this.xViewControl.SetDisplayLimits(left, right, top, bottom);
             this.Refresh();
         }
 
@@ -2374,8 +2374,8 @@ namespace Display2D
             double bottom = 0;
 
             ScaleMethods.OffsetScale(curveControl, ReverseOrder);
-            this.curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
-            this.xViewControl.SetDisplayLimits(left, right, bottom, top);
+            this.curveControl.GetLimits(ref left, ref right, ref top, ref bottom);
+            this.xViewControl.SetDisplayLimits(left, right, top, bottom);
             this.Refresh();
         }
 
@@ -2388,8 +2388,8 @@ namespace Display2D
             double bottom = 0;
 
             ScaleMethods.CommonScale(curveControl);
-            this.curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
-            this.xViewControl.SetDisplayLimits(left, right, bottom, top);
+            this.curveControl.GetLimits(ref left, ref right, ref top, ref bottom);
+            this.xViewControl.SetDisplayLimits(left, right, top, bottom);
             this.Refresh();
 
         }
@@ -2566,8 +2566,8 @@ namespace Display2D
 
             curveControl.UpdateDisplayRange(LeftPixel, RightPixel, TopPixel, BottomPixel);
 
-            curveControl.GetLimits(ref left, ref right, ref bottom, ref top);
-            xViewControl.SetDisplayLimits(left, right, bottom, top);
+            curveControl.GetLimits(ref left, ref right, ref top, ref bottom);
+            xViewControl.SetDisplayLimits(left, right, top, bottom);
         }
 
         public void SetFadedForAllCurves(bool DrawFaded)
