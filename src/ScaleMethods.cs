@@ -428,9 +428,7 @@ namespace Display2D
                 if (VerticalAxis != null)
                 {
                     IScaleRange range = null;
-                    // The axis unit is cast directly to AxisTypes, so both enumerations must share
-                    // the same numeric values.
-                    if (curveControl.ScaleRanges.TryGetValue((AxisTypes)VerticalAxis.AxisUnit, out range))
+                    if (curveControl.ScaleRanges.TryGetValue(VerticalAxis.AxisUnit, out range))
                         range.ValidateRange(ref Top, ref Bottom);
                 }
             }
