@@ -2634,11 +2634,9 @@ namespace Display2D
             {
                 List<ICurveDisplayPropertiesInterface> list = new List<ICurveDisplayPropertiesInterface>();
 
-                ICurveDisplayPropertiesInterface curveBase;
                 foreach (ICurveDisplayInterface curveInterface in curveControl.AllCurves)
                 {
-                    curveBase = (ICurveDisplayPropertiesInterface)curveInterface;
-                    list.Add(curveBase);
+                    list.Add(curveInterface);
                 }
 
                 return list;
